@@ -11,9 +11,7 @@ public static class SaveSystem
     {
         string path = Application.persistentDataPath + "/save.sv";
 
-        PlayerData data = new PlayerData(storage);
-
-        File.WriteAllText(path, JsonUtility.ToJson(data));
+        File.WriteAllText(path, JsonUtility.ToJson(new PlayerData(storage)));
     }
 
     public static PlayerData LoadPlayer()
@@ -23,8 +21,7 @@ public static class SaveSystem
         {
             try
             {
-                PlayerData data = JsonUtility.FromJson<PlayerData>(File.ReadAllText(path));
-                return data;
+                return JsonUtility.FromJson<PlayerData>(File.ReadAllText(path));
             }
             catch (ArgumentException)
             {

@@ -74,9 +74,9 @@ public class PlayerController : MonoBehaviour
         // The spin reuses the vertical force range, so a higher Y range also gives more spin.
         rb.AddTorque(Random.Range(minDeathForceY, maxDeathForceY), ForceMode2D.Impulse);
         string[] sounds = {"playerDeath1", "playerDeath2"};
-        // The int overload of Random.Range excludes its upper bound, so (0, 2) picks index 0 or 1
-        // of the two clip names.
-        FindFirstObjectByType<AudioManager>().Play(sounds[Random.Range(0, 2)]);
+        // The int overload of Random.Range excludes its upper bound, so (0, sounds.Length) picks
+        // any one of the clip names.
+        FindFirstObjectByType<AudioManager>().Play(sounds[Random.Range(0, sounds.Length)]);
     }
     // Update is called once per frame
     void Update()

@@ -62,8 +62,8 @@ public class PlayerController1 : MonoBehaviour
         rb.AddForce(force, ForceMode2D.Impulse);
         rb.AddTorque(Random.Range(minDeathForceY, maxDeathForceY), ForceMode2D.Impulse);
         string[] sounds = {"playerDeath1", "playerDeath2"};
-        // The int Random.Range excludes its upper bound, giving index 0 or 1.
-        FindFirstObjectByType<AudioManager>().Play(sounds[Random.Range(0, 2)]);
+        // The int Random.Range excludes its upper bound, giving a valid index.
+        FindFirstObjectByType<AudioManager>().Play(sounds[Random.Range(0, sounds.Length)]);
     }
 // Update is called once per frame
     void Update()

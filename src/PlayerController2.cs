@@ -58,8 +58,8 @@ public class PlayerController2 : MonoBehaviour
         rb.AddForce(force, ForceMode2D.Impulse);
         rb.AddTorque(Random.Range(minDeathForceY, maxDeathForceY), ForceMode2D.Impulse);
         string[] sounds = {"playerDeath1", "playerDeath2"};
-        // The int Random.Range picks index 0 or 1.
-        FindFirstObjectByType<AudioManager>().Play(sounds[Random.Range(0, 2)]);
+        // The int Random.Range picks a valid index.
+        FindFirstObjectByType<AudioManager>().Play(sounds[Random.Range(0, sounds.Length)]);
     }
     // Update is called once per frame
     void Update()

@@ -67,7 +67,7 @@ public static class Program
         bool versus = args.Length > 0 && args[0] == "versus";
         GameObject[][] sides = versus ? Scenes.Versus() : Scenes.Single();
         string[] labels = versus ? new[] { "p1", "p2" } : new[] { "player", "enemy" };
-        dynamic manager = versus ? Object.FindFirstObjectByType<GameManager2>() : Object.FindFirstObjectByType<GameManager>();
+        DuelManager manager = Object.FindFirstObjectByType<DuelManager>();
         dynamic[] humans = versus
             ? new dynamic[] { Object.FindFirstObjectByType<PlayerController1>(), Object.FindFirstObjectByType<PlayerController2>() }
             : new dynamic[] { Object.FindFirstObjectByType<PlayerController>() };

@@ -4,87 +4,38 @@ using UnityEngine;
 /// Referee of the single-player duel: gives the signal after a random wait, lets the enemy strike
 /// after its reaction time, judges the player's press or clash, and saves the records.
 /// </summary>
-public class GameManager : MonoBehaviour
+public class GameManager : DuelManager
 {
-    public enum GameState { BEFORE_ROUND, IN_ROUND, AFTER_ROUND }
-
-    [HideInInspector]
-    public GameState state;
-    [HideInInspector]
-    public bool inputAccepted;
-    [HideInInspector]
-    public bool isClashing;
-    /// <summary>
-    /// Seconds since the signal.
-    /// </summary>
-    [HideInInspector]
-    public float currentTimer;
-
-    [Header("Settings")]
-    public float minWaitTime = 2f;
-    public float maxWaitTime = 5f;
+    [Header("Enemy")]
     public float minEnemyReaction = 0.3f;
     public float maxEnemyReaction = 0.6f;
-    public float clashWindow = 0.3f;
-    public float clashTime = 3f;
     public int minEnemyTaps = 10;
     public int maxEnemyTaps = 20;
 
     private PlayerController player;
     private EnemyController enemy;
-    private SaveStorage saveStorage;
-    private float waitTime;
     private float enemyReactionTime;
     private int enemyTaps;
-    // Seconds into the wait, then into the clash.
-    private float timer;
 
-    // Start is called before the first frame update
-    void Start()
+    protected override void Start()
     {
         player = FindFirstObjectByType<PlayerController>();
         enemy = FindFirstObjectByType<EnemyController>();
-        saveStorage = FindFirstObjectByType<SaveStorage>();
-        saveStorage.LoadPlayer();
-        state = GameState.BEFORE_ROUND;
-        inputAccepted = true;
-        waitTime = Random.Range(minWaitTime, maxWaitTime);
+        base.Start();
         enemyReactionTime = Random.Range(minEnemyReaction, maxEnemyReaction);
     }
 
-    // Update is called once per frame
-    void Update()
+    // The enemy strikes first; a W press within the clash window answers it with a clash.
+    protected override void AfterSignal()
     {
-        if (isClashing)
+        if (state == GameState.IN_ROUND && currentTimer >= enemyReactionTime)
         {
-            timer += Time.deltaTime;
-            if (timer >= clashTime)
-            {
-                EndClash();
-            }
+            state = GameState.AFTER_ROUND;
+            ShowEnemy(enemy.enemyWin);
         }
-        else if (inputAccepted && state == GameState.BEFORE_ROUND)
+        else if (state == GameState.AFTER_ROUND && currentTimer >= enemyReactionTime + clashWindow)
         {
-            timer += Time.deltaTime;
-            if (timer >= waitTime)
-            {
-                state = GameState.IN_ROUND;
-                currentTimer = 0f;
-            }
-        }
-        else if (inputAccepted)
-        {
-            currentTimer += Time.deltaTime;
-            // The enemy strikes first; a W press within the clash window answers it with a clash.
-            if (state == GameState.IN_ROUND && currentTimer >= enemyReactionTime)
-            {
-                state = GameState.AFTER_ROUND;
-                ShowEnemy(enemy.enemyWin);
-            }
-            else if (state == GameState.AFTER_ROUND && currentTimer >= enemyReactionTime + clashWindow)
-            {
-                PlayerLoses();
-            }
+            PlayerLoses();
         }
     }
 
@@ -92,8 +43,7 @@ public class GameManager : MonoBehaviour
     {
         if (clash)
         {
-            isClashing = true;
-            timer = 0f;
+            StartClash();
             enemyTaps = Random.Range(minEnemyTaps, maxEnemyTaps + 1);
         }
         else if (won)
@@ -106,7 +56,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    void EndClash()
+    protected override void EndClash()
     {
         isClashing = false;
         GameStats.bestClash = Mathf.Max(GameStats.bestClash, player.clashCounter);

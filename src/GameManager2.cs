@@ -5,77 +5,26 @@ using UnityEngine;
 /// the first strike and a clash between the two players, and saves the records. EndGame's first
 /// argument says whether player one won.
 /// </summary>
-public class GameManager2 : MonoBehaviour
+public class GameManager2 : DuelManager
 {
-    public enum GameState { BEFORE_ROUND, IN_ROUND, AFTER_ROUND }
-
-    [HideInInspector]
-    public GameState state;
-    [HideInInspector]
-    public bool inputAccepted;
-    [HideInInspector]
-    public bool isClashing;
-    /// <summary>
-    /// Seconds since the signal.
-    /// </summary>
-    [HideInInspector]
-    public float currentTimer;
-
-    [Header("Settings")]
-    public float minWaitTime = 2f;
-    public float maxWaitTime = 5f;
-    public float clashWindow = 0.3f;
-    public float clashTime = 3f;
-
     private PlayerController1 player1;
     private PlayerController2 player2;
-    private SaveStorage saveStorage;
-    private float waitTime;
     private float strikeTime;
     private bool player1StruckFirst;
-    // Seconds into the wait, then into the clash.
-    private float timer;
 
-    // Start is called before the first frame update
-    void Start()
+    protected override void Start()
     {
         player1 = FindFirstObjectByType<PlayerController1>();
         player2 = FindFirstObjectByType<PlayerController2>();
-        saveStorage = FindFirstObjectByType<SaveStorage>();
-        saveStorage.LoadPlayer();
-        state = GameState.BEFORE_ROUND;
-        inputAccepted = true;
-        waitTime = Random.Range(minWaitTime, maxWaitTime);
+        base.Start();
     }
 
-    // Update is called once per frame
-    void Update()
+    // No answer within the clash window: the one struck loses.
+    protected override void AfterSignal()
     {
-        if (isClashing)
+        if (state == GameState.AFTER_ROUND && currentTimer >= strikeTime + clashWindow)
         {
-            timer += Time.deltaTime;
-            if (timer >= clashTime)
-            {
-                EndClash();
-            }
-        }
-        else if (inputAccepted && state == GameState.BEFORE_ROUND)
-        {
-            timer += Time.deltaTime;
-            if (timer >= waitTime)
-            {
-                state = GameState.IN_ROUND;
-                currentTimer = 0f;
-            }
-        }
-        else if (inputAccepted)
-        {
-            currentTimer += Time.deltaTime;
-            // No answer within the clash window: the one struck loses.
-            if (state == GameState.AFTER_ROUND && currentTimer >= strikeTime + clashWindow)
-            {
-                Finish(player1StruckFirst);
-            }
+            Finish(player1StruckFirst);
         }
     }
 
@@ -83,8 +32,7 @@ public class GameManager2 : MonoBehaviour
     {
         if (clash)
         {
-            isClashing = true;
-            timer = 0f;
+            StartClash();
         }
         else if (state == GameState.BEFORE_ROUND)
         {
@@ -99,7 +47,7 @@ public class GameManager2 : MonoBehaviour
         }
     }
 
-    void EndClash()
+    protected override void EndClash()
     {
         isClashing = false;
         GameStats.bestClash = Mathf.Max(GameStats.bestClash, Mathf.Max(player1.clashCounter, player2.clashCounter));

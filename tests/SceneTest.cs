@@ -11,6 +11,9 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
+    // The order of each side's poses in what Scenes returns.
+    protected const int Idle = 0, Clash = 1, Win = 2, Death = 3;
+
     protected readonly string saveFolder = Directory.CreateTempSubdirectory().FullName;
 
     protected SceneTest()
@@ -24,6 +27,14 @@ public abstract class SceneTest : IDisposable
     protected static void Frames(float seconds)
     {
         for (float t = 0f; t < seconds; t += 0.01f)
+        {
+            Engine.RunFrame(0.01f);
+        }
+    }
+
+    protected static void FramesUntilSignal(DuelManager manager)
+    {
+        while (manager.state == DuelManager.GameState.BEFORE_ROUND)
         {
             Engine.RunFrame(0.01f);
         }

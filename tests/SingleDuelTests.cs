@@ -4,7 +4,6 @@ using Xunit;
 
 public class SingleDuelTests : SceneTest
 {
-    const int Idle = 0, Clash = 1, Win = 2, Death = 3;
     GameObject[] player, enemy;
     GameManager manager;
 
@@ -24,10 +23,7 @@ public class SingleDuelTests : SceneTest
     void UntilSignal()
     {
         NewRound();
-        while (manager.state == GameManager.GameState.BEFORE_ROUND)
-        {
-            Engine.RunFrame(0.01f);
-        }
+        FramesUntilSignal(manager);
     }
 
     float WinAfter(float seconds)

@@ -3,7 +3,6 @@ using Xunit;
 
 public class VersusDuelTests : SceneTest
 {
-    const int Idle = 0, Clash = 1, Win = 2, Death = 3;
     GameObject[] player1, player2;
     GameManager2 manager;
 
@@ -21,10 +20,7 @@ public class VersusDuelTests : SceneTest
     void UntilSignal()
     {
         NewRound();
-        while (manager.state == GameManager2.GameState.BEFORE_ROUND)
-        {
-            Engine.RunFrame(0.01f);
-        }
+        FramesUntilSignal(manager);
     }
 
     [Fact]
